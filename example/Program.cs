@@ -1,5 +1,4 @@
-// Plays the engine's part and no more: builds each scene that is loaded, reads a frame a line of
-// standard input (see the README), runs the scripts' Update and moves the bodies.
+// Plays the engine's part: builds each scene loaded and plays a frame a line of input (see the README).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,11 +52,10 @@ while ((line = Console.ReadLine()) != null)
     }
     var state = player == null ? "" : $" player {(Vector2)player.transform.position} velocity {player.GetComponent<Rigidbody2D>().velocity} facing {player.transform.localScale.x}"
         + $" walk {player.GetComponent<Animator>().GetBool("walk")}, audio played {player.GetComponent<AudioSource>().isPlaying}, light {light.intensity:0.00},";
-    Console.WriteLine($"{SceneManager.GetActiveScene().name}:{state} hidden: {string.Join(", ", objects.Where(o => !o.activeSelf).Select(o => o.name))}");
+    Console.WriteLine($"{SceneManager.GetActiveScene().name}:{state} hidden: {string.Join(", ", objects.Where(o => !o.activeSelf || o.GetComponent<Renderer>()?.enabled == false).Select(o => o.name))}");
 }
 
-// Builds the scene loaded last as its scene file would hold it and starts it; false for a scene that
-// this host does not build, after printing its name.
+// Builds and starts the scene loaded last; false, after printing its name, for one it does not build.
 bool Build()
 {
     if (loaded == null)
@@ -89,7 +87,10 @@ bool Build()
         player.AddComponent<Animator>();
         player.AddComponent<AudioSource>();
         player.AddComponent<PlayerController>().stage = stage;
-        Add("Cloud", -3f, -2.5f).AddComponent<Diisappear_Cloud>().player = player;
+        var cloud = Add("Cloud", -3f, -2.5f);
+        cloud.AddComponent<Renderer>();
+        cloud.AddComponent<Collider2D>();
+        cloud.AddComponent<Diisappear_Cloud>().player = player;
         light = Add("Light").AddComponent<Light2D>();
         light.gameObject.AddComponent<LightBlink>();
         Add("flag").AddComponent<Collider2D>();

@@ -20,11 +20,13 @@ public class Diisappear_Cloud : MonoBehaviour
         //플레이어가 발판보다 위에 있다면 발판을 끔
         if (player.transform.position.y - transform.position.y > 0)
         {
-            gameObject.SetActive(false);
+            GetComponent<Renderer>().enabled = false;
+            GetComponent<Collider2D>().enabled = false;
         }
         else
         {
-            gameObject.SetActive(true);
+            GetComponent<Renderer>().enabled = true;
+            GetComponent<Collider2D>().enabled = true;
         }
     }
 }

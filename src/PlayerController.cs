@@ -89,7 +89,7 @@ public class PlayerController : MonoBehaviour
         }
 
         //애니메이션 스피드
-        animator.speed = speedx / 2.0f;
+        animator.speed = rigid2D.velocity.y == 0 ? speedx / 2.0f : 1.0f;
 
         if (Input.GetKey(KeyCode.R))
         {

@@ -52,8 +52,7 @@ public class UIManager : MonoBehaviour
                 explain4.SetActive(false);
                 //버튼
                 next_btn.gameObject.SetActive(true);
-                // Prev is hidden only on page 1 and shown on page 2; pages 3 and 4 leave the
-                // buttons unchanged.
+                // Prev is hidden only on page 1 and shown on page 2; pages 3 and 4 leave it unchanged.
                 prev_btn.gameObject.SetActive(false);
                 break;
             case 2:
@@ -69,6 +68,7 @@ public class UIManager : MonoBehaviour
                 explain2.SetActive(false);
                 explain3.SetActive(true);
                 explain4.SetActive(false);
+                next_btn.gameObject.SetActive(true);
                 break;
             case 4:
                 explain1.SetActive(false);

@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        static HashSet<KeyCode> held = new(), down = new();
         static bool click;
 
         // Set by the host each frame; a key is down on the first frame it is held.
@@ -78,9 +78,9 @@ namespace UnityEngine
     public class GameObject
     {
         public string name;
-        public readonly Transform transform = new Transform();
+        public readonly Transform transform = new();
         public bool activeSelf { get; private set; } = true;
-        readonly List<Component> components = new List<Component>();
+        readonly List<Component> components = new();
 
         public GameObject(string name) => this.name = name;
 
@@ -95,9 +95,13 @@ namespace UnityEngine
             return component;
         }
 
-        // Calls the method of that name, private too, on each script of this object.
+        // Calls the method of that name, private too, on each script of an active object.
         public void SendMessage(string methodName, object value = null)
         {
+            if (!activeSelf)
+            {
+                return;
+            }
             foreach (var component in components)
             {
                 var method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -131,7 +135,7 @@ namespace UnityEngine
     public class Animator : Component
     {
         public float speed = 1;
-        readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
+        readonly Dictionary<string, bool> parameters = new();
 
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetTrigger(string name) => parameters[name] = true;
@@ -147,6 +151,12 @@ namespace UnityEngine
 
     public class Collider2D : Component
     {
+        public bool enabled = true;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
     }
 
     public class Collision2D
@@ -167,7 +177,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         // Scenes are not written: the build list is the scene names in the order first loaded.
-        static readonly List<string> buildList = new List<string>();
+        static readonly List<string> buildList = new();
         static Scene active;
 
         // Raised on every load, a reload of the same scene too, so that a host can build it.

@@ -21,9 +21,10 @@ public class GameTests
     }
 
     Rigidbody2D Body => player.GetComponent<Rigidbody2D>();
+    Animator Animator => player.GetComponent<Animator>();
     static string Scene => SceneManager.GetActiveScene().name;
 
-    // One frame as the engine runs it: the frame's input, then Update.
+    // One frame as the engine runs it: its input, then Update.
     static void Frame(GameObject gameObject, bool click = false, params KeyCode[] keys)
     {
         Time.deltaTime = 0.1f;
@@ -59,7 +60,7 @@ public class GameTests
         (ui.prev_btn, ui.next_btn, ui.start_btn) = (shown[4].AddComponent<Button>(), shown[5].AddComponent<Button>(), shown[6].AddComponent<Button>());
         shown[6].SetActive(false);
 
-        // Moves by steps pages, then checks which of panels 1 to 4, prev, next and start are shown.
+        // Moves by steps pages, then checks which of panels 1 to 4, prev, next and start show.
         void Shows(int steps, string expected)
         {
             for (; steps > 0; steps--) ui.Next();
@@ -72,7 +73,7 @@ public class GameTests
         Shows(1, "0100110");
         Shows(2, "0001101");
         Shows(1, "0001101");
-        Shows(-2, "0010101");
+        Shows(-2, "0010111");
 
         ui.GameStart();
         Assert.Equal("Stage1", Scene);
@@ -81,15 +82,14 @@ public class GameTests
     [Fact]
     public void WalksUpToMaxSpeedFacingTheKeysWay()
     {
-        var animator = player.GetComponent<Animator>();
         Frame(player, false, KeyCode.D);
-        Assert.Equal((1f, true, 1f), (Body.velocity.x, animator.GetBool("walk"), player.transform.localScale.x));
+        Assert.Equal((1f, true, 1f), (Body.velocity.x, Animator.GetBool("walk"), player.transform.localScale.x));
         Frame(player, false, KeyCode.LeftArrow);
         Assert.Equal((0f, -1f), (Body.velocity.x, player.transform.localScale.x));
         for (int i = 0; i < 3; i++) Frame(player, false, KeyCode.A);
-        Assert.Equal((-2f, 1f), (Body.velocity.x, animator.speed));
+        Assert.Equal((-2f, 1f), (Body.velocity.x, Animator.speed));
         Frame(player);
-        Assert.Equal((false, -1f), (animator.GetBool("walk"), player.transform.localScale.x));
+        Assert.Equal((false, -1f), (Animator.GetBool("walk"), player.transform.localScale.x));
     }
 
     [Fact]
@@ -104,7 +104,7 @@ public class GameTests
         }
 
         Jumps(true);
-        Assert.True(player.GetComponent<Animator>().GetBool("jump"));
+        Assert.Equal((true, 1f), (Animator.GetBool("jump"), Animator.speed));
         Jumps(false);
         player.SendMessage("OnTriggerEnter2D", Collider("flag"));
         Jumps(false);
@@ -185,14 +185,14 @@ public class GameTests
     public void CloudHidesWhileThePlayerIsAbove()
     {
         var cloud = new GameObject("Cloud");
+        var (renderer, collider) = (cloud.AddComponent<Renderer>(), cloud.AddComponent<Collider2D>());
         cloud.AddComponent<Diisappear_Cloud>().player = player;
-        cloud.transform.position = new Vector2(0, -2);
-        player.transform.position = new Vector2(0, -1.9f);
+        player.transform.position = new Vector2(0, 0.1f);
         Frame(cloud);
-        Assert.False(cloud.activeSelf);
-        player.transform.position = new Vector2(0, -2);
+        Assert.Equal((false, false), (renderer.enabled, collider.enabled));
+        player.transform.position = new Vector2(0, 0);
         Frame(cloud);
-        Assert.True(cloud.activeSelf);
+        Assert.Equal((true, true), (renderer.enabled, collider.enabled));
     }
 
     [Fact]
