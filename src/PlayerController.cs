@@ -88,9 +88,6 @@ public class PlayerController : MonoBehaviour
             DAudio.Play();
         }
 
-        //애니메이션 스피드
-        animator.speed = rigid2D.velocity.y == 0 ? speedx / 2.0f : 1.0f;
-
         if (Input.GetKey(KeyCode.R))
         {
             // Holding R reloads the current scene by its build index.
